@@ -165,6 +165,7 @@ namespace WpfApplication1
                 fs.Close();
             }
 
+            if (List1.Count == 0) return; //no icon to encode, so no .tiff
             //save icons
             TiffBitmapEncoder tBE = new TiffBitmapEncoder();
             foreach (MyLink ML in List1)

@@ -28,7 +28,7 @@ namespace WpfApplication1
             {
                 defIconName = "MyImages/warning.ico";
             }
-            else if ((string.IsNullOrEmpty(myExt)) && ((File.GetAttributes(fileName) & FileAttributes.Directory) == FileAttributes.Directory))
+            else if (((File.GetAttributes(fileName) & FileAttributes.Directory) == FileAttributes.Directory))
             {
                 if (Path.GetPathRoot(fileName) == fileName)
                     defIconName = "MyImages/diskdrive.ico";

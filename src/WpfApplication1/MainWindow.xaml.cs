@@ -209,7 +209,7 @@ namespace WpfApplication1
                 string f = ML.FullName;
                 if ((f == string.Empty) || !File.Exists(f) && !Directory.Exists(f))
                 {
-                    IOC.ToolTip += ML.FullName + " !! ** File does not exist";
+                    IOC.ToolTip += " !! ** File does not exist";
                 }
                 //position
                 IOC.Margin = new Thickness(ML.X, ML.Y, 0, 0);

@@ -207,6 +207,7 @@ namespace WpfApplication1
                List1.Add(newML);
             }
 
+            if (List1.Count == 0) return List1; //an empty list is saved without a .tiff
             //load icons
             TiffBitmapDecoder tBD;
             string tiffFn = Path.ChangeExtension(FileName, ".tiff");

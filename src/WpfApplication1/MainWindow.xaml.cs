@@ -105,7 +105,7 @@ namespace WpfApplication1
                     LinkList1.Save(iniFileName);
 
                     IconOnCanvas IOC = new IconOnCanvas();
-                    IOC.IconImage.Source = ML.MyIcon as ImageSource;
+                    IOC.IconImage.Source = ML.MyIcon;
                     IOC.IconTextBox.Text = ML.FriendlyName;
                     IOC.ToolTip = ML.FullName;
                     IOC.ThisListIndex = LinkList1.IndexOf(ML);
@@ -124,7 +124,7 @@ namespace WpfApplication1
         private void Canvas1_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             InternalDrag = false;
-            itemDragged = e.Source as DependencyObject as UIElement;
+            itemDragged = e.Source as UIElement;
             if (!(itemDragged is IconOnCanvas))
             {
                 itemDragged = null;
@@ -168,7 +168,7 @@ namespace WpfApplication1
                     {
                         LinkList1.RemoveAt(thisIndex);
 
-                        Canvas1.Children.Remove(itemDragged as IconOnCanvas); //visual
+                        Canvas1.Children.Remove(itemDragged); //visual
                         itemDragged = null;
                         //ThisListIndexes beyond deletion index are now decreased by one
                         foreach (UIElement ui in Canvas1.Children)
@@ -202,7 +202,7 @@ namespace WpfApplication1
             {
                 MyLink ML = LinkList1[i];
                 IconOnCanvas IOC = new IconOnCanvas();
-                IOC.IconImage.Source = ML.MyIcon as ImageSource;
+                IOC.IconImage.Source = ML.MyIcon;
                 IOC.IconTextBox.Text = ML.FriendlyName;
                 IOC.ToolTip = ML.FullName;
                 // check if missing

@@ -40,9 +40,7 @@ namespace WpfApplication1
             {
                 string myFullName = "pack://application:,,,/" + defIconName;
                 Uri myUri = new Uri(myFullName, UriKind.RelativeOrAbsolute);
-                BitmapFrame bf = BitmapFrame.Create(myUri);
-                bs = bf;
-                return  bf;
+                return BitmapFrame.Create(myUri);
             }
             if (File.Exists(fileName))
             {

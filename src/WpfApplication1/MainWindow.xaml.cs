@@ -229,15 +229,9 @@ namespace WpfApplication1
                     ICList.Add(ui as IconOnCanvas);
                 }
             }
+            for (int i = 0; i < ICList.Count; i++)
             {
-                int i;
-                for (i = 0; i < ICList.Count; i++)
-                {
-                    IconOnCanvas IOC = ICList[i];
-                    Canvas1.Children.Remove(IOC); //visual
-                    IOC = null;
-                }
-                return;
+                Canvas1.Children.Remove(ICList[i]); //visual
             }
         }
 

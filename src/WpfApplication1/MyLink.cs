@@ -40,10 +40,7 @@ namespace WpfApplication1
         {
             if (PropertyChanged != null)
             {
-                PropertyChangedEventArgs pca = new PropertyChangedEventArgs(propertyName);
-                {
-                    PropertyChanged(this, pca);
-                }
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 
@@ -215,14 +212,11 @@ namespace WpfApplication1
             {
                 tBD = new TiffBitmapDecoder(s, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
             }
+            for (int i = 0; i < List1.Count; i++)
             {
-                int i;
-                for (i = 0; i < List1.Count; i++ )
-                {
-                    List1[i].MyIcon = tBD.Frames[i];
-                }
-                return List1;
-            }   
+                List1[i].MyIcon = tBD.Frames[i];
+            }
+            return List1;
         }
 
     }
